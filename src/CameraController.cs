@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cinemachine;
-using Cinemachine.Utility;
 
 public class CameraController : MonoBehaviour
 {

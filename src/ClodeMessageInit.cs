@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Collections;
-using TJ.DevKit;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 

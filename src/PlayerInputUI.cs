@@ -9,9 +9,9 @@ public class PlayerInputUI : MonoBehaviour
 
     {
 
-        // Any level type other than PlayerVsComputer sends input to the bonus crowd. Each target
+        // Any level type other than Race sends input to the bonus crowd. Each target
         // is looked up once and cached.
-        if (GameManager.instance.levelType == GameManager.LevelType.PlayerVsComputer)
+        if (GameManager.instance.levelType == GameManager.LevelType.Race)
         {
             if (playerInput == null)
             {

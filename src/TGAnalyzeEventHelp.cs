@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TJ.DevKit;
 using VELMENEX;
 
 /// <summary>
@@ -34,7 +33,7 @@ public class TGAnalyzeEventHelp : MonoBehaviour
             param.dic = dict;
         }
         // Builds the same param as AnalyzeEvent but sends it through the SDK's begin call.
-        VELMENEX.TJGsa.EventBegin(param);
+        TJGsa.EventBegin(param);
     }
     /// <summary>
     /// 事件
@@ -47,7 +46,7 @@ public class TGAnalyzeEventHelp : MonoBehaviour
         {
             param.dic = dict;
         }
-        VELMENEX.TJGsa.EventEnd(param);
+        TJGsa.EventEnd(param);
     }
 
     /// <summary>

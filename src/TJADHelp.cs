@@ -1,7 +1,5 @@
-using DevKit;
 using System;
 using VELMENEX;
-using TJ.DevKit;
 using UnityEngine;
 
 public class TJADHelp : MonoBehaviour

@@ -97,6 +97,8 @@ public static class TJAds
         CENTER = 17,
         TOP = 48,
         BOTTOM = 80,
+        游戏上刷新 = TOP | CENTER,
+        游戏下刷新 = BOTTOM | CENTER,
     }
     public enum Tag
     {

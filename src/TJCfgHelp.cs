@@ -1,5 +1,4 @@
 using UnityEngine;
-using TJ.DevKit;
 using VELMENEX;
 public class TJCfgHelp : MonoBehaviour
 {
