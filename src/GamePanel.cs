@@ -21,6 +21,14 @@ public class GamePanel : SceneCtrl
     [Header("进度标记")]
     public GameObject[] TrackerPrefab;
 
+    /// <summary>
+    /// The run button; while it is held the player keeps running.
+    /// </summary>
+    [Header("跑步按钮")]
+    public PlayerInputUI RunButton;
+
+    bool runPressed;
+
     List<GameObject> trackerPrefabList = new List<GameObject>();
     List<CharacterController> trackerRunnerList = new List<CharacterController>();
 
@@ -62,8 +70,24 @@ public class GamePanel : SceneCtrl
         GameManager.instance.DelayStartGame();
     }
 
+    /// <summary>
+    /// Called as the run button's pointer goes down (true) and up (false).
+    /// </summary>
+    public void PressRun(bool value)
+    {
+        runPressed = value;
+        if (!value)
+        {
+            RunButton.Move(false);
+        }
+    }
+
     void Update()
     {
+        if (runPressed)
+        {
+            RunButton.Move(true);
+        }
         for (int i = 0; i < trackerPrefabList.Count; i++)
         {
             if (trackerRunnerList[i] != null)
