@@ -48,6 +48,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             Time.Reset();
             Input.Reset();
+            Physics.Reset();
             fixedAccumulator = 0;
             initialized = false;
             QuitRequested = false;

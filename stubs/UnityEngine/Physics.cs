@@ -46,6 +46,8 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+        internal static void Reset() { touching.Clear(); }
+
         static List<Collider> Live()
         {
             return EngineLoop.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();

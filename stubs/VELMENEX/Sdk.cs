@@ -73,6 +73,7 @@ namespace VELMENEX.ADS
         {
             BannerShown = true;
             BannerPlace = param.place;
+            Shown.Add("banner");
             Debug.Log("ADS banner at " + param.place);
         }
 
