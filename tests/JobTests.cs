@@ -207,12 +207,13 @@ public class JobTests : World
         Assert.Equal("跑者", Find<InputField>("NameInput").text);
         Do("type NameInput 新名字", "click BtnSubmit");
         Assert.Equal("新名字", NameCreater.GetPlayerName());
+        string[] names = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Names.txt"));
         Do("click BtnRandom");
-        Assert.Contains(NameCreater.GetPlayerName(), File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Names.txt")));
+        Assert.Contains(NameCreater.GetPlayerName(), names);
         Assert.DoesNotContain("interstitial", VELMENEX.ADS.Api.Shown);
         Do("click BtnRandom");
         Assert.Contains("interstitial", VELMENEX.ADS.Api.Shown);
-        Assert.NotEqual(Rivals[0].name, Rivals[1].name == Rivals[0].name ? "" : Rivals[1].name);
+        Assert.All(Rivals, r => Assert.Contains(r.name, names));
     }
 
     [Fact]
