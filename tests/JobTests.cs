@@ -102,7 +102,12 @@ public class JobTests : World
         Start();
         string[] moving = { "ObsMove", "MyRotateSelf", "Rotate", "Rotating", "Pendulum", "TweenRotate", "TweenPosition", "TweenRewindLoop" };
         var before = moving.Select(n => Pose(n)).ToArray();
-        Do("wait 3.5");
+        Animator spikes = Find<Animator>("Spikes");
+        bool active = spikes.GetBool("Active");
+        Do("wait 1.5");
+        Assert.NotEqual(active, spikes.GetBool("Active"));
+        Do("wait 2");
+        Assert.Equal("state 0", Find<Animator>("HammerTriger").playing);
         var after = moving.Select(n => Pose(n)).ToArray();
         for (int i = 0; i < moving.Length; i++) Assert.True(before[i] != after[i], moving[i] + " did not move");
         Assert.Equal("Action@0.5", Find<Transform>("AnimationTime").GetComponentInChildren<Animator>().playing);
@@ -174,6 +179,7 @@ public class JobTests : World
         Start();
         Do("click BtnSkin");
         Assert.True(Shows("SkinPanel"));
+        Assert.Equal(new[] { "Blue", "Green", "Purple", "Red", "Yellow" }, Object.FindObjectsOfType<SkinItem>().Select(i => i.UnlockSkinImage.sprite.name));
         Assert.Equal(new[] { "200", "300", "免费解锁", "免费解锁" }, Object.FindObjectsOfType<Text>().Where(t => t.name == "Price").Select(t => t.text).OrderBy(t => t, System.StringComparer.Ordinal));
         Do("click BtnGetSkin 1");
         Assert.Contains("ShowToast = 金币不足", Log.ToString());
@@ -374,6 +380,7 @@ public class JobTests : World
     {
         Start();
         PlayerPrefs.SetInt("playerLevel", 12);
+        Assert.Equal(12, GameDate.CurrentLevel);
         LevelLoader.instance.LoadGame();
         Assert.True(Find<Animator>("LevelLoader").GetBool("Load"));
         Do("wait 0.4");
@@ -400,12 +407,7 @@ public class JobTests : World
         Vector3 toCamera = (Camera.main.transform.position - label.position).normalized;
         Assert.True(Vector3.Dot(label.forward, toCamera) > 0.99f);
 
-        var go = new GameObject("Sound");
-        AudioSource source = go.AddComponent<AudioSource>();
-        source.clip = GameManager.instance.MainPlayers.GetComponent<AudioSource>().clip;
-        PlaySoundAnimEvent sound = go.AddComponent<PlaySoundAnimEvent>();
-        sound.clips = new[] { SoundManager.instance.win, SoundManager.instance.click };
-        sound.PlaySoundFromArray(1);
-        Assert.Equal("click", source.played.Last());
+        Player.anim.gameObject.SendMessage("PlaySoundFromArray", 1);
+        Assert.Equal("step2", Player.anim.GetComponent<AudioSource>().played.Last());
     }
 }

@@ -194,6 +194,20 @@ public class RuleTests : World
     // ---- race ----
 
     [Fact]
+    public void EditorKeysStartPlayAndRun()
+    {
+        Start();
+        Do("key S");
+        Assert.Equal(GameManager.GameState.Gameplay, GameManager.instance.gameState);
+        Do("hold A", "wait 1");
+        Assert.True(Player.CharaterProgress > 0.03f);
+        Do("up A", "wait 3");
+        float stopped = Player.CharaterProgress;
+        Do("wait 1");
+        Assert.Equal(stopped, Player.CharaterProgress, 3);
+    }
+
+    [Fact]
     public void RivalSightAndSpeedFollowTheLevel()
     {
         Start(2);
