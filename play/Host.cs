@@ -108,6 +108,7 @@ public static class Host
         sb.AppendLine("banner: " + (VELMENEX.ADS.Api.BannerShown ? "shown at " + VELMENEX.ADS.Api.BannerPlace : "none"));
         CinemachineVirtualCamera cam = CinemachineVirtualCamera.Live();
         if (cam != null) sb.AppendLine("camera: " + cam.name + " on " + (cam.m_Follow == null ? "nothing" : cam.m_Follow.root.name));
+        else if (GameManager.instance != null) sb.AppendLine("camera: not tracking");
         GameManager gm = GameManager.instance;
         if (gm != null)
         {

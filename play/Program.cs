@@ -9,7 +9,6 @@ public static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         Host.Start();
-        Console.WriteLine(Host.Help);
         string line;
         while (!Host.Finished && (line = Console.ReadLine()) != null)
         {
