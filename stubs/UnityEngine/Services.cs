@@ -18,26 +18,20 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = frameStep;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realtimeSinceStartup += dt;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
             time = realtimeSinceStartup = deltaTime = 0;
-            frameCount = 0;
         }
     }
 
@@ -146,15 +140,12 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out JToken v) && v.Type == JTokenType.String ? (string)v : defaultValue; }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteAll()
         {
             Values.Clear();
             if (File.Exists(file)) File.Delete(file);
         }
-
-        public static void Save() { }
     }
 
     public static class Debug
