@@ -337,7 +337,7 @@ public class JobTests : World
         string url = new System.Uri(png).AbsoluteUri;
         string cached = null;
         FileCache.Get(url, (string path) => cached = path);
-        for (int i = 0; i < 50 && cached == null; i++) { System.Threading.Thread.Sleep(10); Do("wait 0.02"); }
+        UntilDownloaded(() => cached != null);
         Assert.StartsWith(Path.Combine(SaveFolder, "FileCache"), cached);
         File.Delete(png);
         Sprite sprite = null;

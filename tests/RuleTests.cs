@@ -499,12 +499,12 @@ public class RuleTests : World
         string url = new System.Uri(empty).AbsoluteUri;
         byte[] got = null;
         FileCache.Get(url, (byte[] b) => got = b);
-        for (int i = 0; i < 50 && got == null; i++) { System.Threading.Thread.Sleep(10); Do("wait 0.02"); }
+        UntilDownloaded(() => got != null);
         Assert.Empty(got);
         System.IO.File.WriteAllText(empty, "now");
         got = null;
         FileCache.Get(url, (byte[] b) => got = b);
-        for (int i = 0; i < 50 && got == null; i++) { System.Threading.Thread.Sleep(10); Do("wait 0.02"); }
+        UntilDownloaded(() => got != null);
         Assert.Equal(3, got.Length);
 
         bool called = false;

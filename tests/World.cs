@@ -109,6 +109,19 @@ public abstract class World : IDisposable
         Assert.True(Shows("GameOverPanel"));
     }
 
+    /// <summary>
+    /// Runs frames while a download, which runs on its own thread, has not answered; at most half a
+    /// second of wall time.
+    /// </summary>
+    protected static void UntilDownloaded(Func<bool> answered)
+    {
+        for (int i = 0; i < 50 && !answered(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Do("wait 0.02");
+        }
+    }
+
     protected static void OnlineParams(string json)
     {
         string file = Path.GetTempFileName();
