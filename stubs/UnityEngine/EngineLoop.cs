@@ -62,21 +62,22 @@ namespace UnityEngine
         public static void Frame()
         {
             float dt = Time.frameStep;
-            foreach (MonoBehaviour m in Live()) if (!m.started && m.live) { m.started = true; Call(m, "Start"); }
+            List<MonoBehaviour> scripts = Live();
+            foreach (MonoBehaviour m in scripts) if (!m.started && m.live) { m.started = true; Call(m, "Start"); }
             fixedAccumulator += dt * Time.timeScale;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                foreach (MonoBehaviour m in Live()) if (m.started && m.live) Call(m, "FixedUpdate");
+                foreach (MonoBehaviour m in scripts) if (m.started && m.live) Call(m, "FixedUpdate");
                 Physics.Step();
             }
             Time.Advance(dt);
-            foreach (MonoBehaviour m in Live()) if (m.started && m.live) Call(m, "Update");
+            foreach (MonoBehaviour m in scripts) if (m.started && m.live) Call(m, "Update");
             RunCoroutines();
             RunInvokes();
             AfterUpdate?.Invoke();
-            foreach (MonoBehaviour m in Live()) if (m.started && m.live) Call(m, "LateUpdate");
+            foreach (MonoBehaviour m in scripts) if (m.started && m.live) Call(m, "LateUpdate");
             FlushDestroyed();
             Input.EndFrame();
             SceneManager.EndFrame();
