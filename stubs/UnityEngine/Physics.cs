@@ -83,7 +83,7 @@ namespace UnityEngine
         static void Send(Collider to, Collider other)
         {
             if (to == null || !to.gameObject.activeInHierarchy) return;
-            foreach (MonoBehaviour m in to.GetComponents<MonoBehaviour>()) EngineLoop.Call(m, "OnTriggerEnter", other);
+            to.SendMessage("OnTriggerEnter", other);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)

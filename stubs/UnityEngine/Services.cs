@@ -285,11 +285,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (AsyncOperation op in pending.ToArray())
             {
-                if (op.progress < 0.9f)
-                {
-                    op.progress = 0.9f;
-                    if (!op.allowSceneActivation) continue;
-                }
+                if (op.progress < 0.9f) op.progress = 0.9f;
                 if (!op.allowSceneActivation) continue;
                 pending.Remove(op);
                 EngineLoop.LoadSceneNow(op.sceneIndex);
