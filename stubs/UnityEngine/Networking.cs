@@ -2,7 +2,7 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
+using System.Threading;
 
 namespace UnityEngine.Networking
 {
@@ -25,12 +25,12 @@ namespace UnityEngine.Networking
         public AsyncOperation SendWebRequest()
         {
             var op = new AsyncOperation();
-            Task.Run(async () =>
+            new Thread(() =>
             {
                 try
                 {
                     var uri = new Uri(url);
-                    downloadHandler.data = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : await client.GetByteArrayAsync(uri);
+                    downloadHandler.data = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : client.GetByteArrayAsync(uri).GetAwaiter().GetResult();
                 }
                 catch (Exception e)
                 {
@@ -40,7 +40,7 @@ namespace UnityEngine.Networking
                 isDone = true;
                 op.progress = 1f;
                 op.isDone = true;
-            });
+            }) { IsBackground = true }.Start();
             return op;
         }
 
