@@ -90,10 +90,8 @@ public class AIInput : MonoBehaviour
         {
             characterController.Fall();
 
-            // StopCoroutine with a freshly created enumerator matches nothing, so an earlier
-            // return still runs and overlapping falls each revive.
-            StopCoroutine(ReturnToTrack());
-            StartCoroutine(ReturnToTrack());
+            StopCoroutine("ReturnToTrack");
+            StartCoroutine("ReturnToTrack");
             DeathCount++;
             //判断死亡次数修改视野
             if (DeathCount >= 8)

@@ -38,7 +38,7 @@ public class CMD
 
     private void Stop()
     {
-        if (running) { process.Close(); process = null; }
+        if (running) process.Kill();
     }
 
     /// <summary>
@@ -85,7 +85,7 @@ public class CMD
     }
 
     /// <summary>
-    /// Closes on a new thread so the caller is not blocked. Null is ignored.
+    /// Ends the process on a new thread so the caller is not blocked. Null is ignored.
     /// </summary>
     public static void Stop(CMD cmd)
     {

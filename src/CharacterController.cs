@@ -85,11 +85,10 @@ public class CharacterController : MonoBehaviour
 
         mySkinController.Init();
         Debug.Log("PanelManager.mInstance" + PanelManager.mInstance);
-        // These logs index mSceneCtrlArray before the null checks below run.
-        Debug.Log("PanelManager.mInstance.mSceneCtrlArray" + PanelManager.mInstance.mSceneCtrlArray);
-        Debug.Log("PanelManager.mInstance.mSceneCtrlArray[0]" + PanelManager.mInstance.mSceneCtrlArray[0]);
-        if (PanelManager.mInstance != null && PanelManager.mInstance.mSceneCtrlArray != null && PanelManager.mInstance.mSceneCtrlArray[0] != null)
+        if (PanelManager.mInstance != null && PanelManager.mInstance.mSceneCtrlArray != null && PanelManager.mInstance.mSceneCtrlArray.Length > 0 && PanelManager.mInstance.mSceneCtrlArray[0] != null)
         {
+            Debug.Log("PanelManager.mInstance.mSceneCtrlArray" + PanelManager.mInstance.mSceneCtrlArray);
+            Debug.Log("PanelManager.mInstance.mSceneCtrlArray[0]" + PanelManager.mInstance.mSceneCtrlArray[0]);
             for (int i = 0; i < PanelManager.mInstance.mSceneCtrlArray.Length; i++)
 
             {
@@ -159,10 +158,10 @@ public class CharacterController : MonoBehaviour
                 }
 
                 transform.rotation = pathCreator.path.GetRotationAtDistance(distanceTravelled, endOfPathInstruction);
-                anim.SetFloat("Speed", currentSpeed / maxSpeed);
-            }
+                anim.SetFloat("Speed", maxSpeed > 0 ? currentSpeed / maxSpeed : 0);
 
-            GetCurrentPosNormilized();
+                GetCurrentPosNormilized();
+            }
         }
     }
 
@@ -259,7 +258,7 @@ public class CharacterController : MonoBehaviour
     {
         // Obstacles behind the player, meaning less distance along the path, are faded out. The
         // rest are restored. This projects every obstacle each frame.
-        if (gameObject.tag == "Player")
+        if (gameObject.tag == "Player" && pathCreator != null)
         {
             List<float> ObstaclesPosition = new List<float>();
             ObstaclesPosition.Clear();
@@ -350,8 +349,7 @@ public class CharacterController : MonoBehaviour
         anim.SetBool("isDancing", true);
         currentSpeed = 0;
         speed = 0f;
-        // maxSpeed becomes 0, so Move never accelerates again and the animation speed ratio
-        // divides by zero.
+        // maxSpeed becomes 0, so Move never accelerates again and the animation speed stays 0.
         maxSpeed = 0f;
     }
 

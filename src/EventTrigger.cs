@@ -6,9 +6,9 @@ public class EventTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Fires once per trigger: disabling the component stops later entries from switching the
-        // angle again.
-        if(other.tag == "Player")
+        // Fires once per trigger: trigger messages reach disabled components too, so a disabled
+        // one ignores later entries instead of switching the angle again.
+        if(other.tag == "Player" && enabled)
         {
             Debug.Log("相机转角");
             CameraController.instance.SwitchCamera(cameraAngle);

@@ -35,10 +35,16 @@ public class MyRotateSelf : MonoBehaviour
     public bool MoveForward;
 
     bool CanMove;
+
+    /// <summary>
+    /// The angles written, kept here since angles read back flip Y and Z once X passes 90.
+    /// </summary>
+    Vector3 euler;
     // Use this for initialization
     void Start()
     {
         CanMove = true;
+        euler = transform.localEulerAngles;
     }
     // Update is called once per frame
     void Update()
@@ -85,12 +91,13 @@ public class MyRotateSelf : MonoBehaviour
 
         // Each enabled axis gets the same angle, and the other components are kept.
         if (Direction_X)
-            transform.localEulerAngles = new Vector3(agent, transform.localEulerAngles.y, transform.localEulerAngles.z);
+            euler.x = agent;
 
         if (Direction_Y)
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, agent, transform.localEulerAngles.z);
+            euler.y = agent;
 
         if (Direction_Z)
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, agent);
+            euler.z = agent;
+        transform.localEulerAngles = euler;
     }
 }

@@ -24,7 +24,7 @@ public class NameCreater : MonoBehaviour
         nameList = new List<string>();
         sensitiveList = new List<string>();
         // One name per line, and banned words separated by commas; empty entries are skipped.
-        string[] names = nameText.text.Split('\n');
+        string[] names = nameText.text.Split('\n', '\r');
         for (int i = 0; i < names.Length; i++)
         {
             if (!string.IsNullOrEmpty(names[i]))

@@ -109,6 +109,7 @@ public class PlayerInput : MonoBehaviour
         {
 
             DeathPosition = transform.position;
+            if (DeathGameObject != null) Destroy(DeathGameObject);
             DeathGameObject = new GameObject("DeathGameObject");
             DeathGameObject.transform.position = transform.position;
 
@@ -120,8 +121,8 @@ public class PlayerInput : MonoBehaviour
             //相机不追踪玩家 进行重生时候再次跟随
             CameraController.instance.StopTracking();
 
-            StopCoroutine(ReturnToTrack());
-            StartCoroutine(ReturnToTrack());
+            StopCoroutine("ReturnToTrack");
+            StartCoroutine("ReturnToTrack");
             //震动
             VibratorManage.Instance.Vibrate(100);
         }

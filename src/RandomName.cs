@@ -12,9 +12,8 @@ public class RandomName : MonoBehaviour
 
         if (textFile != null)
         {
-            // One entry per line of the text asset; a trailing newline yields an empty last entry
-            // that can be picked.
-            names = textFile.text.Split('\n');
+            // One entry per line of the text asset; empty lines and carriage returns are dropped.
+            names = textFile.text.Split(new[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
             if (GameDate.PlayerPKMode == true)
             {
                 // After at least one lost rematch the rival gets a random name; on the first

@@ -9,12 +9,14 @@ public class ServicesManager : MonoBehaviour
 
     void Awake()
     {
+        // A reloaded scene brings a new manager; the newer one replaces the kept one.
+        if (instance != null && instance != this) Destroy(instance.gameObject);
         instance = this;
     }
 
     void Start()
     {
-        // Kept across scene loads; the static instance stays pointing at this object.
+        // Kept across scene loads until a newer one replaces it.
         DontDestroyOnLoad(this.gameObject);
     }
 

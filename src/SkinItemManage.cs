@@ -176,7 +176,6 @@ public class SkinItemManage : MonoBehaviour
             else
             {
                 GetSkinByGold(index);
-                TGAnalyzeEventHelp.AnalyzeEvent("adunlock", null);
             }
 
         }
@@ -267,9 +266,10 @@ public class SkinItemManage : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
 
-            // The ad badge is hidden first and shown again only for ad-unlockable skins, so it
-            // never stays on from an earlier refresh.
+            // The ad badge is hidden and the coin icon shown first, and they swap only for
+            // ad-unlockable skins, so neither stays from an earlier refresh.
             transform.GetChild(i).GetComponent<SkinItem>().ADGameObject.SetActive(false);
+            transform.GetChild(i).GetComponent<SkinItem>().GoldImage.gameObject.SetActive(true);
             if (TJCfgHelp.TJCfgCanShowAD())
             {
                 if (skinList[i].CanADUnLock )

@@ -373,9 +373,9 @@ public class StartPanel : SceneCtrl
         LevelProgressStateLevelPKMode.SetActive(false);
         LevelGuideStateLevelNotPassMode.SetActive(false);
         LevelGuideStateLevelPassMode.SetActive(false);
-        // Levels 4 and up use the progress layout, and the PK or normal object depends on
+        // Levels 3 and up use the progress layout, and the PK or normal object depends on
         // PlayerPKMode alone; lower levels use the guide layout, picked by PlayerWinGame.
-        if (GameDate.CurrentLevel >= 4)
+        if (GameDate.CurrentLevel >= 3)
         {
             LevelProgressState.SetActive(true);
             CurrentLevelProgressStateText.text = GameDate.CurrentLevel.ToString();

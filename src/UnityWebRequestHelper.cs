@@ -57,11 +57,12 @@ public class UnityWebRequestHelper : MonoBehaviour
             Debug.LogError(request.error);
         }
         // The callback runs even when the request failed, so callers must check request.error
-        // themselves.
+        // themselves. The request is released once the callback returns.
         if (action != null)
         {
             action(request);
         }
+        request.Dispose();
     }
     public static void Get(string url, Action<UnityWebRequest> action)
     {

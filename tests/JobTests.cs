@@ -104,8 +104,13 @@ public class JobTests : World
         var before = moving.Select(n => Pose(n)).ToArray();
         Animator spikes = Find<Animator>("Spikes");
         bool active = spikes.GetBool("Active");
+        MyRotateSelf flip = new GameObject("Flip").AddComponent<MyRotateSelf>();
+        flip.Direction_X = true;
+        flip.Multiple = 120;
+        flip.MoveForward = true;
         Do("wait 1.5");
         Assert.NotEqual(active, spikes.GetBool("Active"));
+        Assert.True(flip.transform.forward.z < -0.9f, "X spin stopped at " + flip.transform.forward);
         Do("wait 2");
         Assert.Equal("state 0", Find<Animator>("HammerTriger").playing);
         var after = moving.Select(n => Pose(n)).ToArray();
@@ -360,6 +365,12 @@ public class JobTests : World
         CMD cmd = CMD.Run(new ProcessStartInfo("sh", "-c \"echo later\""), async);
         Assert.True(done.Wait(5000));
         Assert.False(cmd.running);
+
+        done.Reset();
+        cmd = CMD.Run(new ProcessStartInfo("sleep", "30"), async);
+        System.Threading.Thread.Sleep(200);
+        CMD.Stop(cmd);
+        Assert.True(done.Wait(5000));
     }
 
     [Fact]

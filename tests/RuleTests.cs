@@ -38,11 +38,11 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void StartPanelUsesTheProgressLayoutFromLevel4()
+    public void StartPanelUsesTheProgressLayoutFromLevel3()
     {
-        Start(4);
+        Start(3);
         Assert.True(Shows("LevelProgressState") && Shows("BeginMode") && !Shows("LevelGuideState"));
-        Assert.Equal("5", Find<Text>("NextLevel").text);
+        Assert.Equal("4", Find<Text>("NextLevel").text);
         GameDate.PlayerPKMode = true;
         Do("click BtnSkin", "click BtnBack");
         Assert.True(Shows("PKMode") && !Shows("BeginMode"));
@@ -270,6 +270,14 @@ public class RuleTests : World
         Do("wait 4");
         Assert.Equal("Anchor", CameraController.instance.GetTarget().name);
         Assert.Equal("Back", Cinemachine.CinemachineVirtualCamera.Live().name);
+
+        Hit(Player);
+        Do("wait 0.5");
+        Hit(Player);
+        Do("wait 1.7");
+        Assert.False(Player.anim.enabled);
+        Do("wait 0.5");
+        Assert.True(Player.anim.enabled);
     }
 
     [Fact]

@@ -45,6 +45,11 @@ namespace UnityEngine.Networking
         }
 
         public AsyncOperation Send() { return SendWebRequest(); }
+
+        /// <summary>
+        /// The engine frees the request's native buffers here; this stand-in holds none.
+        /// </summary>
+        public void Dispose() { }
     }
 }
 
