@@ -67,19 +67,19 @@ public class CharacterController : MonoBehaviour
 
         // The player uses 0.4 and others 0.3, passed to the game panel's progress tracker, along
         // with type 0 for the player and 1 for everyone else.
-        float physicNumber = 1.0f;
+        float trackerScale = 1.0f;
         speedLimit = 1;
         canBeControlled = true;
 
         int type = 0;
         if (gameObject.tag == "Player")
         {
-            physicNumber = 0.4f;
+            trackerScale = 0.4f;
             type = 0;
         }
         else
         {
-            physicNumber = 0.3f;
+            trackerScale = 0.3f;
             type = 1;
         }
 
@@ -95,7 +95,7 @@ public class CharacterController : MonoBehaviour
                 Debug.Log(PanelManager.mInstance.mSceneCtrlArray[i].name);
                 if (PanelManager.mInstance.mSceneCtrlArray[i].name == PanelManager.mSceneNameEnum.GamePanel.ToString())
                 {
-                    (PanelManager.mInstance.mSceneCtrlArray[i] as GamePanel).InitTracker(this, mySkinController.skin, physicNumber,type);
+                    (PanelManager.mInstance.mSceneCtrlArray[i] as GamePanel).InitTracker(this, mySkinController.skin, trackerScale,type);
                 }
             }
             Debug.Log("初始化进度条");

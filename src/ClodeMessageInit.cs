@@ -44,7 +44,7 @@ public class ClodeMessageInit : MonoBehaviour
     /// Set to true when the online value is empty or registering the fetch throws, meaning the
     /// local defaults stay in use.
     /// </summary>
-    public bool A;
+    public bool UsesLocalConfig;
     public static ClodeMessageInit Instance;
     public ClodeController waterParkMessage;
     private void Awake()
@@ -159,7 +159,7 @@ public class ClodeMessageInit : MonoBehaviour
     private void ShowMenuItem()
     {
         Debug.Log("开始解析");
-        // With no network nothing is fetched and A stays false.
+        // With no network nothing is fetched and UsesLocalConfig stays false.
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             // The catch covers only registering the callback; the coroutine it starts runs later,
@@ -174,7 +174,7 @@ public class ClodeMessageInit : MonoBehaviour
             catch (Exception)
             {
                 Debug.LogError("解析数据失败");
-                A = true;
+                UsesLocalConfig = true;
             }
         }
     }
@@ -189,7 +189,7 @@ public class ClodeMessageInit : MonoBehaviour
         if (string.IsNullOrEmpty(insertADParam))
         {
             Debug.LogError("使用本地");
-            A = true;
+            UsesLocalConfig = true;
         }
         else
             ParseCombineGameConfig(insertADParam, false);

@@ -144,10 +144,10 @@ public class GameManager : MonoBehaviour
 
             for (; playerCount > 0; playerCount--)
             {
-                GameObject Enemyersonage = Instantiate(enemyPrefab);
-                players.Add(Enemyersonage);
-                EnemyList.Add(Enemyersonage);
-                PlayerAndEmenyList.Add(Enemyersonage);
+                GameObject enemy = Instantiate(enemyPrefab);
+                players.Add(enemy);
+                EnemyList.Add(enemy);
+                PlayerAndEmenyList.Add(enemy);
             }
         }else
         {

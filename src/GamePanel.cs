@@ -40,11 +40,11 @@ public class GamePanel : SceneCtrl
     /// <summary>
     /// Called while the panel may still be inactive, so it relies on nothing set in Awake.
     /// </summary>
-    public void InitTracker(CharacterController runner, CharacterInfo skin, float physicNumber, int type)
+    public void InitTracker(CharacterController runner, CharacterInfo skin, float trackerScale, int type)
     {
         GameObject tracker = Instantiate(TrackerPrefab[type], ProgressBar);
         tracker.SetActive(true);
-        tracker.transform.localScale = Vector3.one * physicNumber;
+        tracker.transform.localScale = Vector3.one * trackerScale;
         if (skin != null)
         {
             tracker.GetComponent<Image>().sprite = skin.icon;

@@ -53,7 +53,7 @@ public class LoadingScreen : MonoBehaviour
 
         if (operation != null)
         {
-            float progreee = 0f;
+            float progress = 0f;
 
             // While activation is held back, progress stops at 0.9, so anything from 0.9 up is
             // treated as complete.
@@ -63,19 +63,19 @@ public class LoadingScreen : MonoBehaviour
             {
                 if (operation.progress < 0.9f)
                 {
-                    progreee = operation.progress;
+                    progress = operation.progress;
                 }
                 else
                 {
-                    progreee = 1f;
+                    progress = 1f;
                 }
-                if (progreee >= 1f)
+                if (progress >= 1f)
                 {
                     Debug.Log("场景全部加载完成...");
                 }
 
-                Debug.Log("-----progressValue--------" + progreee);
-                if (progreee >= 0.99f)
+                Debug.Log("-----progressValue--------" + progress);
+                if (progress >= 0.99f)
                 {
                     operation.allowSceneActivation = true;
                     if (act != null)

@@ -8,7 +8,7 @@ public class MyRotateSelf : MonoBehaviour
     /// <summary>
     /// Accumulated angle in degrees; it only grows or shrinks while moving.
     /// </summary>
-    float agent = 0;
+    float angle = 0;
 
     [Header("X轴方向运动")]
     public bool Direction_X = false;
@@ -85,19 +85,19 @@ public class MyRotateSelf : MonoBehaviour
         // Inside FixedUpdate, Time.deltaTime is the fixed step, so Multiple is in degrees per
         // second.
         if (MoveForward)
-            agent += Time.deltaTime * Multiple;
+            angle += Time.deltaTime * Multiple;
         if (!MoveForward)
-            agent -= Time.deltaTime * Multiple;
+            angle -= Time.deltaTime * Multiple;
 
         // Each enabled axis gets the same angle, and the other components are kept.
         if (Direction_X)
-            euler.x = agent;
+            euler.x = angle;
 
         if (Direction_Y)
-            euler.y = agent;
+            euler.y = angle;
 
         if (Direction_Z)
-            euler.z = agent;
+            euler.z = angle;
         transform.localEulerAngles = euler;
     }
 }

@@ -32,12 +32,12 @@ public class NameCreater : MonoBehaviour
                 nameList.Add(names[i]);
             }
         }
-        string[] names1 = sensitiveText.text.Split(',');
-        for (int i = 0; i < names1.Length; i++)
+        string[] sensitiveWords = sensitiveText.text.Split(',');
+        for (int i = 0; i < sensitiveWords.Length; i++)
         {
-            if (!string.IsNullOrEmpty(names1[i]))
+            if (!string.IsNullOrEmpty(sensitiveWords[i]))
             {
-                sensitiveList.Add(names1[i]);
+                sensitiveList.Add(sensitiveWords[i]);
             }
         }
     }
@@ -74,7 +74,7 @@ public class NameCreater : MonoBehaviour
         // Removes the player's current name from the shared list for the rest of the session, so
         // AI names never repeat it.
         nameList.Remove(GetPlayerName());
-        List<string> nameList2 = new List<string>();
+        List<string> names = new List<string>();
         // Example: count 10 and randompercent 3 give 7 distinct names from the list and 3 "player"
         // names. The list must hold at least nCount names.
         int nCount = count - randompercent;
@@ -86,8 +86,8 @@ public class NameCreater : MonoBehaviour
         for (int i = 0; i < nCount; i++)
         {
             int index = UnityEngine.Random.Range(0, IndexList.Count);
-            int index2 = IndexList[index];
-            nameList2.Add(nameList[index2]);
+            int nameIndex = IndexList[index];
+            names.Add(nameList[nameIndex]);
             IndexList.RemoveAt(index);
         }
         List<int> usedNumberlist = new List<int>();
@@ -104,9 +104,9 @@ public class NameCreater : MonoBehaviour
                 number = UnityEngine.Random.Range(10000, 99999);
             }
             usedNumberlist.Add(number);
-            nameList2.Add("player" + number);
+            names.Add("player" + number);
         }
-        return nameList2;
+        return names;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class Rotate : MonoBehaviour
 {
-    private float agent;
+    private float angle;
     private bool MoveForward;
     private bool CanMove;
 
@@ -18,7 +18,7 @@ public class Rotate : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        agent = -60;
+        angle = -60;
         MoveForward = true;
         StartCoroutine(DelayMove());
     }
@@ -41,22 +41,22 @@ public class Rotate : MonoBehaviour
 
         if (MoveForward)
         {
-            agent += Time.deltaTime * 50;
-            if (agent >= 60)
+            angle += Time.deltaTime * 50;
+            if (angle >= 60)
             {
                 MoveForward = false;
             }
         }
         if (MoveForward == false)
         {
-            agent -= Time.deltaTime * 50;
-            if (agent <= -60)
+            angle -= Time.deltaTime * 50;
+            if (angle <= -60)
             {
                 MoveForward = true;
             }
         }
 
         // This sets world angles, so any parent rotation is overridden.
-        transform.eulerAngles = new Vector3(0, 0, agent);
+        transform.eulerAngles = new Vector3(0, 0, angle);
     }
 }

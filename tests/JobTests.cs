@@ -262,7 +262,7 @@ public class JobTests : World
         Assert.Equal(5, ClodeMessageInit.Instance.GetFinishGameShowInsertAdFrequency());
         Assert.Equal(10, ClodeMessageInit.GetXiaoMiShowNormalCDTime());
         Assert.Equal(2, ClodeMessageInit.Instance.GetShowNormalAfterClickRandNameCount());
-        Assert.False(ClodeMessageInit.Instance.A);
+        Assert.False(ClodeMessageInit.Instance.UsesLocalConfig);
     }
 
     [Fact]

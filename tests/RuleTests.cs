@@ -445,7 +445,7 @@ public class RuleTests : World
     public void ConfigGettersFallBackAndOnlineParamsParse()
     {
         Start();
-        Assert.True(ClodeMessageInit.Instance.A);
+        Assert.True(ClodeMessageInit.Instance.UsesLocalConfig);
         Assert.Equal(2, ClodeMessageInit.Instance.GetFinishGameShowInsertAdFrequency());
         ClodeController c = ClodeMessageInit.Instance.waterParkMessage;
         c.ShowNormalAfterClickRandNameCount = c.ShowNormalAfterClickTrySkinChange = c.ShowNormalAfterShowSkinPanel = "x";

@@ -79,11 +79,11 @@ namespace VELMENEX.SDK.redsystem {
         /// shown twice for each time the second is shown.
         /// </summary>
         void ShowIcon() {
-            List<KeyValuePair<string, float>> stasList = new List<KeyValuePair<string, float>>();
+            List<KeyValuePair<string, float>> sortedCounts = new List<KeyValuePair<string, float>>();
             foreach (KeyValuePair<string, float> i in showDic) {
-                stasList.Add(i);
+                sortedCounts.Add(i);
             }
-            stasList.Sort((KeyValuePair<string, float> a, KeyValuePair<string, float> b) =>
+            sortedCounts.Sort((KeyValuePair<string, float> a, KeyValuePair<string, float> b) =>
             {
                 return a.Value > b.Value ? 1 : a.Value < b.Value ? -1 : 0;
             });
@@ -92,7 +92,7 @@ namespace VELMENEX.SDK.redsystem {
                 if (string.IsNullOrEmpty(id)) {
                     id = item.promoPackageName;
                 }
-                if (id == stasList[0].Key) {
+                if (id == sortedCounts[0].Key) {
                     promoItem.Show(item);
                     promoItem.onClick = (promoItem) =>
                     {
@@ -132,12 +132,12 @@ namespace VELMENEX.SDK.redsystem {
         }
         IEnumerator CycleAnim() {
             while (true) {
-                StartCoroutine(ShakeAmin());
+                StartCoroutine(ShakeAnim());
                 yield return new WaitForSeconds(2.5f);
             }
         }
 
-        IEnumerator ShakeAmin() {
+        IEnumerator ShakeAnim() {
             for (float t = 0; t <= 0.75f; t += Time.deltaTime) {
                 var rad = t * 3.1415926f * 6;
                 // The shake lasts 0.75s with three full swings (6π), up to 25° at the start and
