@@ -31,7 +31,7 @@ public class CameraFollow : MonoBehaviour
             /// <summary>
             /// 相机获取目标的x轴位置，并将目标x轴的当前位置+偏移量的x轴=目标x位置，y轴则相机根据目标的y轴不变，Z轴相机根据目标的Z轴不变
             /// </summary>
-            transform.transform.position = new Vector3(Target.transform.position.x + offset.x, offset.y, Target.transform.position.z + offset.z);
+            transform.position = new Vector3(Target.transform.position.x + offset.x, offset.y, Target.transform.position.z + offset.z);
         }
     }
 }

@@ -261,13 +261,12 @@ public class CharacterController : MonoBehaviour
         if (gameObject.tag == "Player" && pathCreator != null)
         {
             List<float> ObstaclesPosition = new List<float>();
-            ObstaclesPosition.Clear();
             for (int i = 0; i < Obstacles.Length; i++)
             {
                 ObstaclesPosition.Add(pathCreator.path.GetClosestDistanceAlongPath(Obstacles[i].transform.position));
             }
 
-            float charactControllerPosition = pathCreator.path.GetClosestDistanceAlongPath(gameObject.transform.position);
+            float charactControllerPosition = pathCreator.path.GetClosestDistanceAlongPath(transform.position);
             for (int i = 0; i < ObstaclesPosition.Count; i++)
             {
                 if (Obstacles[i].GetComponent<ChangeAlpha>() != null)
@@ -291,7 +290,7 @@ public class CharacterController : MonoBehaviour
     {
 
         RevivePositionList.Clear();
-        float charactControllerPosition = pathCreator.path.GetClosestDistanceAlongPath(gameObject.transform.position);
+        float charactControllerPosition = pathCreator.path.GetClosestDistanceAlongPath(transform.position);
 
         if (RevivePositionControl.Instance == null)
         {

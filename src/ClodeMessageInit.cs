@@ -126,7 +126,7 @@ public class ClodeMessageInit : MonoBehaviour
         if (int.TryParse(Instance.waterParkMessage.IsShowInsertAdAfterIncent, out int result))
         {
             Debug.Log("IsShowInsertAfterIncent:" + result);
-            return result == 1 ? true : false;
+            return result == 1;
         }
         else
             return true;
@@ -150,7 +150,7 @@ public class ClodeMessageInit : MonoBehaviour
         if (int.TryParse(Instance.waterParkMessage.GoldUnlockSkinShowInsertAd, out int result))
         {
             Debug.Log("GetGoldUnlockSkinShowInsert:" + result);
-            return result == 1 ? true : false;
+            return result == 1;
         }
         else
             return false;

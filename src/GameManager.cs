@@ -338,7 +338,7 @@ public class GameManager : MonoBehaviour
 
         if (playerWon)
         {
-            TGAnalyzeEventHelp.AnalyzeLevelFinish(LEVEL + GameDate.CurrentLevel.ToString());
+            TGAnalyzeEventHelp.AnalyzeLevelFinish(LEVEL + GameDate.CurrentLevel);
             //关卡递增,胜利进入下一关
             if (instance.PlayerAndEmenyList.Count == 3)
             {
@@ -372,7 +372,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            TGAnalyzeEventHelp.AnalyzeLevelFail(LEVEL + GameDate.CurrentLevel.ToString());
+            TGAnalyzeEventHelp.AnalyzeLevelFail(LEVEL + GameDate.CurrentLevel);
 
             // Each lost rematch is counted; RandomName uses this count to pick a new rival name.
             if (GameDate.PlayerPKMode == true)

@@ -89,7 +89,7 @@ public class LoadingScreen : MonoBehaviour
                 yield return null;
             }
             Debug.Log("this.operation.progress:" + operation.progress);
-            Debug.Log("this.operation.isDone:" + operation.isDone.ToString());
+            Debug.Log("this.operation.isDone:" + operation.isDone);
         }
     }
 

@@ -164,14 +164,14 @@ public class PlayerInput : MonoBehaviour
             DeathGameObject.transform.position = Vector3.Lerp(DeathGameObject.transform.position, transform.Find("Anchor").position,
                 CameraReviveMoveSpeed * Time.deltaTime);
 
-            DeathGameObject.transform.eulerAngles = transform.Find("Anchor").transform.eulerAngles;
+            DeathGameObject.transform.eulerAngles = transform.Find("Anchor").eulerAngles;
 
             //死亡物体接近Anchor后改为跟踪Anchor
 
             if (Mathf.Abs(DeathGameObject.transform.position.z - transform.Find("Anchor").position.z) < 1.2f * Time.deltaTime && Mathf.Abs(DeathGameObject.transform.position.x - transform.Find("Anchor").position.x) < 1.2f * Time.deltaTime && Mathf.Abs(DeathGameObject.transform.position.y - transform.Find("Anchor").position.y) < (1.2f * Time.deltaTime))
             {
-                CameraController.instance.SetTarget(transform.Find("Anchor").transform);
-                GetComponent<CharacterController>().CurrentMovementOnTrack();
+                CameraController.instance.SetTarget(transform.Find("Anchor"));
+                characterController.CurrentMovementOnTrack();
                 Destroy(DeathGameObject);
 
             }

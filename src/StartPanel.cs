@@ -256,8 +256,8 @@ public class StartPanel : SceneCtrl
     {
        
         // Both popups are cleared on every enable so none stays open from the last visit.
-        TrySkinUI.gameObject.SetActive(false);
-        GetInvincibleUI.gameObject.SetActive(false);
+        TrySkinUI.SetActive(false);
+        GetInvincibleUI.SetActive(false);
         //只有第一次进去才显示点击下面进入游戏界面
        
 
@@ -289,7 +289,6 @@ public class StartPanel : SceneCtrl
         IsFirstEnterStartPanel = true;
         TJADHelp.ShowDownBanner();
         // The hand hint is hidden first so that it shows only when the block below turns it on.
-        HideHandGuide();
         HideHandGuide();
 
       //开始游戏第二次才进去才显示皮肤指引 到任务进入皮肤界面

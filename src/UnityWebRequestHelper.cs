@@ -18,8 +18,7 @@ public class UnityWebRequestHelper : MonoBehaviour
         {
             if (_ins == null)
             {
-                var d = Resources.FindObjectsOfTypeAll<GameObject>();
-                foreach (var item in d)
+                foreach (var item in Resources.FindObjectsOfTypeAll<GameObject>())
                 {
                     if (item.name == typeof(UnityWebRequestHelper).Name)
                     {

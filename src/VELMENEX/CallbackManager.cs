@@ -98,7 +98,7 @@ namespace VELMENEX {
 
         public void Add(object key, Action value) {
             // Adding to a missing key combines null with value, which gives just value.
-            Set(key, (Action)Get(key) + value);
+            Set(key, Get(key) + value);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace VELMENEX {
         }
 
         public void Add<T1>(object key, Action<T1> value) {
-            Set(key, (Action<T1>)Get<T1>(key) + value);
+            Set(key, Get<T1>(key) + value);
         }
         public void Run<T1>(object key, T1 t1) {
             Action<T1> action = Get<T1>(key);

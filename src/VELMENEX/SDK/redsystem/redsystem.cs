@@ -117,7 +117,7 @@ namespace VELMENEX.SDK.redsystem {
                 WWW www = new WWW(url);
                 yield return www;
                 if (string.IsNullOrEmpty(www.error) && www.texture != null) {
-                    sprites[url] = Sprite.Create(www.texture, new Rect(0f, 0f, (float)www.texture.width, (float)www.texture.height), new Vector2(0.5f, 0.5f));
+                    sprites[url] = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
                     action(sprites[url]);
                 } else {
                     action(null);
