@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Hides the base accessors so every key passes through E2E first; DevKit event values become
-/// TJ.EventType values.
+/// VELMENEX.EventType values.
 /// </summary>
 public class CallbackInfo : VELMENEX.CallbackInfo
 {
@@ -16,7 +16,7 @@ public class CallbackInfo : VELMENEX.CallbackInfo
     public new void Add(object key, Action value) { base.Add(E2E(key), value); }
     public new void Run(object key) { base.Run(E2E(key)); }
     /// <summary>
-    /// Maps each TJ.DevKit.EventType value to the matching TJ.EventType value. Keys that are not
+    /// Maps each DevKit.EventType value to the matching VELMENEX.EventType value. Keys that are not
     /// DevKit values, or DevKit values missing from the switch, pass through unchanged.
     /// </summary>
     object E2E(object key)

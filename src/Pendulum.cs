@@ -48,7 +48,7 @@ public class Pendulum : MonoBehaviour
         float wDot = h / R * g / R;
         // No damping is applied, so the swing keeps its energy apart from frame-step error.
         w += wDot * Time.deltaTime;
-        float angle = w * Time.deltaTime * 180 / Mathf.PI;
+        float angle = w * Time.deltaTime * Mathf.Rad2Deg;
         transform.RotateAround(m_anchor.position, m_rotateAxis, angle);
     }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Thin wrapper over TJ.ADS.Api; the parameterless overloads pass default Params.
+/// Thin wrapper over VELMENEX.ADS.Api; the parameterless overloads pass default Params.
 /// </summary>
 public static class TJAds
 {

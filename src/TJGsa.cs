@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Thin pass-through to TJ.GSA.Api; Event(string) wraps the id in a Param.
+/// Thin pass-through to VELMENEX.GSA.Api; Event(string) wraps the id in a Param.
 /// </summary>
 public static class TJGsa
 {

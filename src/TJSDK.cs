@@ -38,7 +38,7 @@ public class TJSDK : MonoBehaviour
     /// </summary>
     public void AnalyzeEvent(string level)
     {
-        // Goes through TJ.GSA.Api.Event, not TJGsa.Event as TGAnalyzeEventHelp does.
+        // Goes through VELMENEX.GSA.Api.Event, not TJGsa.Event as TGAnalyzeEventHelp does.
         VELMENEX.GSA.Api.Event(new TJGsa.Param() { id = level });
     }
     public void AnalyzeFailLevel(string level)

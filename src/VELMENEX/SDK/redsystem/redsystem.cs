@@ -139,7 +139,7 @@ namespace VELMENEX.SDK.redsystem {
 
         IEnumerator ShakeAnim() {
             for (float t = 0; t <= 0.75f; t += Time.deltaTime) {
-                var rad = t * 3.1415926f * 6;
+                var rad = t * Mathf.PI * 6;
                 // The shake lasts 0.75s with three full swings (6π), up to 25° at the start and
                 // fading linearly to 0.
                 transform.localEulerAngles = Vector3.forward * Mathf.Sin(rad) * 25 * (1 - t / 0.75f);
